@@ -15,7 +15,7 @@ public class CheckPoint : MonoBehaviour
     }
     void Start()
     {
-        
+        StartCoroutine("lapTime");
 
     }
 
@@ -33,7 +33,7 @@ public class CheckPoint : MonoBehaviour
     IEnumerator lapTime()
     {
         
-        if (timer > 0) {
+        while (timer > 0) {
             yield return new WaitForSeconds(1);
             timer = timer - 1;
         }

@@ -37,8 +37,8 @@ public class GamePlay : MonoBehaviour
     void Update()
     {
         // i holds the lap target for the level, so this reads laps done over laps required, e.g.
-        // "1/2"... note the order is target first.
-        lapsLeft.text = i.ToString() + "/" + laps.ToString();
+        // "1/2".
+        lapsLeft.text = laps.ToString() + "/" + i.ToString();
     }
     void Start()
     {
