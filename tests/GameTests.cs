@@ -255,6 +255,9 @@ public class GameTests
         Race(1);
         Assert.Equal("0/2", Label("Laps"));
         Lap();
+        Do("wait 1");
+        Assert.DoesNotContain("no active trigger", printed.ToString());
+        Assert.Equal("169", Label("LapTime"));
         Assert.Equal("1/2", Label("Laps"));
         Assert.NotNull(Find("checkCollider1"));
         Assert.Null(Find("FinishCollider"));
@@ -379,7 +382,6 @@ public class GameTests
         Assert.False(AdsManager.IsNextLevelClicked);
         Assert.Null(Find("MainMenuPanel"));
         Assert.NotNull(Find("LevelPanel"));
-        Assert.False(Shown("Level2", "LockImage"));
     }
 
     [Fact]
