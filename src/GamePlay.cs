@@ -62,6 +62,14 @@ public class GamePlay : MonoBehaviour
           
             i = 2;
             chkPointTime = 40;
+            // The shared materials keep the last level's textures, so level 1 sets its own back.
+            mat1.SetTexture("_MainTex", e);
+            mat2.SetTexture("_MainTex", e);
+            mat3.SetTexture("_MainTex", e);
+            mat4.SetTexture("_MainTex", e);
+            mat5.SetTexture("_MainTex", e);
+            mat6.SetTexture("_MainTex", e);
+            mat7.SetTexture("_MainTex", e);
             Debug.Log("Level 1");
             Instantiate(Resources.Load("LevelOneResources"));
             Instantiate(Resources.Load("Turn Signs"));
@@ -192,8 +200,9 @@ public class GamePlay : MonoBehaviour
 					PlayerPrefs.SetString("CarFiveUnlock","T");
                 }
                
-                // The countdown keeps running during the three-second wait, so it can still reach
-                // zero and show game over.
+                // The countdown stops with the race, so it can't reach zero and show game over
+                // during the three-second wait.
+                StopCoroutine("timeLeft");
                 StartCoroutine("Wait");
 
                 

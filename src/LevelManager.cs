@@ -31,29 +31,25 @@ public class LevelManager : MonoBehaviour {
         // Resets the pause left by the race scene, which ends with timeScale at 0.
         Time.timeScale = 1;
 
-        // Coming from "next level", the level panel opens directly and the saved sound setting is
-        // not reapplied here.
+        // Coming from "next level", the level panel opens directly.
         if (AdsManager.IsNextLevelClicked)
         {
 				AdsManager.IsNextLevelClicked = false;
 				mainMenuPanel.SetActive(false);
 				levelPanel.SetActive(true);
         }
-        else
+        // Sound key 1 means muted and 2 means on; an unset key of 0 leaves the mixer as it is.
+        if (PlayerPrefs.GetInt("Sound") == 1)
         {
-            // Sound key 1 means muted and 2 means on; an unset key of 0 leaves the mixer as it is.
-            if (PlayerPrefs.GetInt("Sound") == 1)
-            {
-                audi.SetFloat("music", -80);
-                sound.image.sprite = soundOff;
-                isSoundOn = false;
-            }
-            else if (PlayerPrefs.GetInt("Sound") == 2)
-            {
-                audi.SetFloat("music", 0);
-                sound.image.sprite = soundOn;
-                isSoundOn = true;
-            }
+            audi.SetFloat("music", -80);
+            sound.image.sprite = soundOff;
+            isSoundOn = false;
+        }
+        else if (PlayerPrefs.GetInt("Sound") == 2)
+        {
+            audi.SetFloat("music", 0);
+            sound.image.sprite = soundOn;
+            isSoundOn = true;
         }
 			
 	}

@@ -222,7 +222,7 @@ public class GameTests
     }
 
     [Theory]
-    [InlineData(1, "0/2", 40, null, null, "sky1", 1f, 1f)]
+    [InlineData(1, "0/2", 40, "e", "e", "sky1", 1f, 1f)]
     [InlineData(2, "0/4", 35, "a", "b", "sky2", 1f, 1f)]
     [InlineData(3, "0/4", 35, "c", "c", "sky1", 0.5f, 0.2f)]
     [InlineData(4, "0/6", 30, "d", "d", "sky3", 1f, 1f)]
@@ -299,7 +299,9 @@ public class GameTests
     public void TheLastLapUnlocksTheNextLevelAndCar(int level, int laps, string next, int saved)
     {
         Race(level);
-        for (var lap = 0; lap < laps; lap++) Lap();
+        for (var lap = 1; lap < laps; lap++) Lap();
+        Do("drive checkCollider1", "drive checkCollider2", "drive checkCollider3", "wait 1");
+        Do("wait " + (int.Parse(Label("LapTime")) - 1), "drive FinishCollider");
         Assert.Equal(saved, PlayerPrefs.GetInt("Level"));
         if (next != null)
         {
@@ -313,6 +315,7 @@ public class GameTests
         Assert.Null(Find("LevelComplete"));
         Do("wait 3");
         Assert.NotNull(Find("LevelComplete"));
+        Assert.Null(Find("GameOver"));
         Assert.Equal(0, Time.timeScale);
         Assert.Contains("ad: Unity video", printed.ToString());
     }
@@ -374,6 +377,7 @@ public class GameTests
     [Fact]
     public void NextLevelOpensTheMenuOnItsLevelPanel()
     {
+        PlayerPrefs.SetInt("Sound", 1);
         Race(1);
         Lap();
         Lap();
@@ -382,6 +386,7 @@ public class GameTests
         Assert.False(AdsManager.IsNextLevelClicked);
         Assert.Null(Find("MainMenuPanel"));
         Assert.NotNull(Find("LevelPanel"));
+        Assert.Equal("soundOff", Find("LevelManager").GetComponent<LevelManager>().sound.image.sprite.name);
     }
 
     [Fact]

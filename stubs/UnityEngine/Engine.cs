@@ -26,6 +26,7 @@ namespace UnityEngine
         class Routine
         {
             public MonoBehaviour owner;
+            public string method;
             public IEnumerator body;
             public float wait;
         }
@@ -140,15 +141,18 @@ namespace UnityEngine
 
         internal static void StartCoroutine(MonoBehaviour owner, string method)
         {
-            var routine = new Routine { owner = owner, body = (IEnumerator)owner.GetType().GetMethod(method, Methods).Invoke(owner, null) };
+            var routine = new Routine { owner = owner, method = method, body = (IEnumerator)owner.GetType().GetMethod(method, Methods).Invoke(owner, null) };
             routines.Add(routine);
             Step(routine);
         }
+
+        internal static void StopCoroutine(MonoBehaviour owner, string method) => routines.RemoveAll(r => r.owner == owner && r.method == method);
 
         // Waits count scaled time, so they stand still while timeScale is 0. A coroutine ends with
         // its object.
         static void Resume(Routine routine)
         {
+            if (!routines.Contains(routine)) return;
             if (!routine.owner || !routine.owner.gameObject.activeInHierarchy)
             {
                 routines.Remove(routine);

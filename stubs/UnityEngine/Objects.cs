@@ -115,6 +115,7 @@ namespace UnityEngine
         internal bool awoken, started;
 
         public void StartCoroutine(string methodName) => Engine.StartCoroutine(this, methodName);
+        public void StopCoroutine(string methodName) => Engine.StopCoroutine(this, methodName);
     }
 
     public class Transform : Component
