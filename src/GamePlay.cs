@@ -9,7 +9,7 @@ using UnityEngine.UI;
 public class GamePlay : MonoBehaviour
 {
     private int laps;
-    private int i;
+    private int totalLaps;
     private int chkPointTime;
     /// <summary>
     /// Seconds left on the countdown; each checkpoint adds chkPointTime, so on level 1 passing all
@@ -36,9 +36,8 @@ public class GamePlay : MonoBehaviour
 
     void Update()
     {
-        // i holds the lap target for the level, so this reads laps done over laps required, e.g.
-        // "1/2".
-        lapsLeft.text = laps.ToString() + "/" + i.ToString();
+        // Laps done over the laps the level needs, e.g. "1/2".
+        lapsLeft.text = laps.ToString() + "/" + totalLaps.ToString();
     }
     void Start()
     {
@@ -60,7 +59,7 @@ public class GamePlay : MonoBehaviour
         {
             
           
-            i = 2;
+            totalLaps = 2;
             chkPointTime = 40;
             // The shared materials keep the last level's textures, so level 1 sets its own back.
             mat1.SetTexture("_MainTex", e);
@@ -82,7 +81,7 @@ public class GamePlay : MonoBehaviour
             // position.
             transform.localPosition = levelTwoPos.transform.position;
             transform.localRotation = levelTwoPos.transform.rotation;
-            i = 4;
+            totalLaps = 4;
             chkPointTime = 35;
             // Materials are shared assets, so textures set here persist across scenes until
             // another level overwrites them.
@@ -94,7 +93,7 @@ public class GamePlay : MonoBehaviour
         {
             transform.localPosition = levelThreePos.transform.position;
             transform.localRotation = levelThreePos.transform.rotation;
-            i = 4;
+            totalLaps = 4;
             chkPointTime = 35;
             LoadLevelThreeResources();
             Instantiate(Resources.Load("LevelThreeResources"));
@@ -104,7 +103,7 @@ public class GamePlay : MonoBehaviour
         {
             transform.localPosition = levelFourPos.transform.position;
             transform.localRotation = levelFourPos.transform.rotation;
-            i = 6;
+            totalLaps = 6;
             chkPointTime = 30;
             LoadLevelFourResources();
             Instantiate(Resources.Load("LevelFourResources"));
@@ -114,7 +113,7 @@ public class GamePlay : MonoBehaviour
         {
             transform.localPosition = levelFivePos.transform.position;
             transform.localRotation = levelFivePos.transform.rotation;
-            i = 6;
+            totalLaps = 6;
             chkPointTime = 30;
             LoadLevelFiveResources();
             Instantiate(Resources.Load("LevelFiveResources"));
@@ -163,7 +162,7 @@ public class GamePlay : MonoBehaviour
 
             // Below the target, the lap loop reopens at checkpoint 1; the finish collider stays
             // off until checkpoint 1 turns it on again.
-            if (laps < i)
+            if (laps < totalLaps)
             {
                 other.gameObject.SetActive(false);
                 check3.SetActive(false); 
