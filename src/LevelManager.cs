@@ -92,11 +92,11 @@ public class LevelManager : MonoBehaviour {
 
 	
 	/// <summary>
-	/// a is the level number that GamePlay reads from PlayerPrefs on load.
+	/// Saves level under "Level", which GamePlay reads on load.
 	/// </summary>
-	public void openLevel(  int a)
+	public void openLevel(  int level)
 	{
-        PlayerPrefs.SetInt("Level",a);
+        PlayerPrefs.SetInt("Level",level);
         
 		loadingPanel.SetActive(true);
         StartCoroutine("ShowInterstitial");
