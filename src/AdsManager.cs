@@ -23,12 +23,12 @@ public class AdsManager : MonoBehaviour
         }
     }
 
-    public void ShowUnityAdd()
+    public void ShowUnityAd()
     {
         AdNetwork.Show("Unity video");
     }
 
-    public void ShowHeyzappadd()
+    public void ShowHeyzapAd()
     {
         AdNetwork.Show("Heyzap");
     }

@@ -212,7 +212,7 @@ public class GamePlay : MonoBehaviour
     IEnumerator Wait()
     {
         yield return new WaitForSeconds(3);
-        AdsManager.Instance.ShowUnityAdd();
+        AdsManager.Instance.ShowUnityAd();
         levelComplete.SetActive(true);
         Time.timeScale = 0;
     }
@@ -237,7 +237,7 @@ public class GamePlay : MonoBehaviour
     IEnumerator WaitTime()
     {
         yield return new WaitForSeconds(2);
-        AdsManager.Instance.ShowHeyzappadd();
+        AdsManager.Instance.ShowHeyzapAd();
         GameOver.SetActive(true);
         Time.timeScale = 0;
     }

@@ -75,7 +75,7 @@ public class PlayUI : MonoBehaviour {
 
 	public void OnPause()
 	{
-        AdsManager.Instance.ShowUnityAdd();
+        AdsManager.Instance.ShowUnityAd();
 		pausePanel.SetActive (true);
 		Time.timeScale = 0;
 	}
